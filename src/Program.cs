@@ -48,13 +48,13 @@ class Program
     static nint GetIMEStatus(nint imeWnd)
     {
         //IMEの状態を取得する
-        nint status = SendMessage(imeWnd, WM_IME_CONTROL, (nint)IMC_GETOPENSTATUS, (nint)0);
+        nint status = SendMessage(imeWnd, WM_IME_CONTROL, (nint)IMC_GETOPENSTATUS, 0);
         return status;
     }
 
     static void SetIMEStatus(nint imeWnd, int mode)
     {
         //IMEをON/OFFにする
-        SendMessage(imeWnd, WM_IME_CONTROL, (nint)IMC_SETOPENSTATUS, (nint)mode);
+        SendMessage(imeWnd, WM_IME_CONTROL, (nint)IMC_SETOPENSTATUS, mode);
     }
 }
