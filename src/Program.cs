@@ -48,8 +48,7 @@ class Program
     static nint GetIMEStatus(nint imeWnd)
     {
         //IMEの状態を取得する
-        nint status = SendMessage(imeWnd, WM_IME_CONTROL, (nint)IMC_GETOPENSTATUS, 0);
-        return status;
+        return SendMessage(imeWnd, WM_IME_CONTROL, (nint)IMC_GETOPENSTATUS, 0);
     }
 
     static void SetIMEStatus(nint imeWnd, int mode)
